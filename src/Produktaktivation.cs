@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Security;
 using System.Security.Cryptography;
-using Microsoft.Office.Interop.Excel;
 
 namespace xshrinklib
 {
