@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
-using xshrinklib;
 
 // One display and one working directory (the key file lands there under Mono): one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
