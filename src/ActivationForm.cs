@@ -74,32 +74,32 @@ namespace xshrinklib
 			// part keep their text.
 			if (this.m_RegKey1.Text.Length > 5)
 			{
-				string[] array = this.m_RegKey1.Text.Split(new char[]
+				string[] keyParts = this.m_RegKey1.Text.Split(new char[]
 				{
 					'-'
 				});
-				if (array.Length > 0)
+				if (keyParts.Length > 0)
 				{
 					// Setting this field raises this handler again with at most five characters,
 					// which takes the branches below. Setting the other fields raises their
 					// handlers too.
-					this.m_RegKey1.Text = array[0].Substring(0, Math.Min(5, array[0].Length));
+					this.m_RegKey1.Text = keyParts[0].Substring(0, Math.Min(5, keyParts[0].Length));
 				}
-				if (array.Length > 1)
+				if (keyParts.Length > 1)
 				{
-					this.m_RegKey2.Text = array[1].Substring(0, Math.Min(5, array[1].Length));
+					this.m_RegKey2.Text = keyParts[1].Substring(0, Math.Min(5, keyParts[1].Length));
 				}
-				if (array.Length > 2)
+				if (keyParts.Length > 2)
 				{
-					this.m_RegKey3.Text = array[2].Substring(0, Math.Min(5, array[2].Length));
+					this.m_RegKey3.Text = keyParts[2].Substring(0, Math.Min(5, keyParts[2].Length));
 				}
-				if (array.Length > 3)
+				if (keyParts.Length > 3)
 				{
-					this.m_RegKey4.Text = array[3].Substring(0, Math.Min(5, array[3].Length));
+					this.m_RegKey4.Text = keyParts[3].Substring(0, Math.Min(5, keyParts[3].Length));
 				}
-				if (array.Length > 4)
+				if (keyParts.Length > 4)
 				{
-					this.m_RegKey5.Text = array[4].Substring(0, Math.Min(5, array[4].Length));
+					this.m_RegKey5.Text = keyParts[4].Substring(0, Math.Min(5, keyParts[4].Length));
 				}
 			}
 			else if (this.m_RegKey1.Text.Length == 5)
