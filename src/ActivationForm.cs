@@ -74,10 +74,7 @@ namespace xshrinklib
 			// part keep their text.
 			if (this.m_RegKey1.Text.Length > 5)
 			{
-				string[] keyParts = this.m_RegKey1.Text.Split(new char[]
-				{
-					'-'
-				});
+				string[] keyParts = this.m_RegKey1.Text.Split('-');
 				if (keyParts.Length > 0)
 				{
 					// Setting this field raises this handler again with at most five characters,
